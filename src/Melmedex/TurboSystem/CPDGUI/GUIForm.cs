@@ -156,7 +156,7 @@ namespace Melmedex.TurboSystem.CPDGUI
 
             // The list is bound to EfficiencyOption through the EffType enum. Its value decides
             // which of the four efficiency fields below are visible (see EffVisibility).
-            this.AddWidgetToForm(new DropDownWidget(EffOptList, _context, _wbOperations, typeof(VistaCPDOptionTypes.EffType), "EfficiencyOption"));
+            this.AddWidgetToForm(new DropDownWidget(EffOptList, _context, _wbOperations, typeof(VistaCommonTools.VistaCPDOptionTypes.EffType), "EfficiencyOption"));
             // All four user efficiencies are fractions limited to 0–1, not percentages; 0.85 means
             // 85%.
             this.AddWidgetToForm(new FloatInputWidget("Hydraulic efficiency", txtHydEff, _context, _wbOperations, "HydEffUser", "{0:0.###}", this, true, "0.0", "1.0", toolTip1));
@@ -174,7 +174,7 @@ namespace Melmedex.TurboSystem.CPDGUI
             this.AddWidgetToForm(new FloatInputWidget("Head coefficient", txtHeadCoeffUser, _context, _wbOperations, "HeadCoeffUser", "{0:0.###}", this, true, null, null, toolTip1));
             // The SI format here has two decimals and the imperial format three, so 254.00 mm is
             // shown as 10.000 in.
-            this.AddWidgetToForm(new QtyInputWidget("Tip diameter", txtD2User, _context, _wbOperations, "D2User", "mm", "in", "{0:0.##}", "{0:0.###}", this, true, null, null, toolTip1));
+            this.AddWidgetToForm(new QtyInputWidget("Tip diameter", txtD2User, _context, _wbOperations, "D2User", "mm", "in", "{0:0.00}", "{0:0.000}", this, true, null, null, toolTip1));
             // This is the unit label for the user tip diameter.
             this.AddWidgetToForm(new UnitsWidget(lblD2UserUnits, "mm", "in"));
             // At least 3 vanes are required, with no upper limit.
@@ -644,6 +644,196 @@ namespace Melmedex.TurboSystem.CPDGUI
 
 
         }
+
+		#region Visibility
+
+		/// <summary>Shows the user efficiency boxes that the efficiency option asks for.</summary>
+		private void EffVisibility()
+		{
+			EffType option = (EffType)EffOptList.SelectedIndex;
+			HydEffBox.Visible = VolEffBox.Visible = MechEffBox.Visible = option == EffType.UserComponents;
+			PumpEffBox.Visible = option == EffType.UserOverall;
+		}
+
+		/// <summary>Shows the head coefficient or the user tip diameter, as the tip diameter option asks.</summary>
+		private void D2Visibility()
+		{
+			TipDiamType option = (TipDiamType)D2OptList.SelectedIndex;
+			headCoeffBox.Visible = option == TipDiamType.HeadCoeff;
+			tipDiameterBox.Visible = option == TipDiamType.UserD2;
+		}
+
+		/// <summary>Shows the user hub and mean leading edge blade angles when the hub option asks for them.</summary>
+		private void HubLEVisibility()
+		{
+			HubLEUserBox.Visible = MeanLEUserBox.Visible = (HubLEBetaType)HubBeta1OptList.SelectedIndex == HubLEBetaType.UserAngles;
+		}
+
+		/// <summary>Shows the shroud incidence or the user shroud blade angle, as the shroud option asks.</summary>
+		private void IncVisibility()
+		{
+			ShrLEBetaType option = (ShrLEBetaType)ShrBeta1OptList.SelectedIndex;
+			IncBox.Visible = option == ShrLEBetaType.Incidence;
+			ShrLEUserBox.Visible = option == ShrLEBetaType.UserAngle;
+		}
+
+		/// <summary>Shows the section aspect ratio unless the volute's sections are circular.</summary>
+		private void VoluteTypeVisibility()
+		{
+			SectionTypeBox.Visible = voluteStyleList.SelectedIndex >= 0 && (VoluteType)voluteStyleList.SelectedIndex != VoluteType.Circular;
+		}
+
+		private void DiamDiffVisibility()
+		{
+			DiamDiffUserBox.Visible = chkUserDiamDiff.Checked;
+		}
+
+		private void LengthDiffVisibility()
+		{
+			LengthDiffUserBox.Visible = chkUserLengthDiff.Checked;
+		}
+
+		#endregion
+
+		#region Event handlers
+
+		private void btnCalculate_Click(object sender, EventArgs e)
+		{
+			_wbOperations.UpdateDesign();
+			PopulateGUI(btnSI.Checked);
+			RedrawSketches();
+		}
+
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			_wbOperations.UpdateDesign();
+			this.DialogResult = DialogResult.OK;
+			this.Close();
+		}
+
+		private void btnCancel_Click(object sender, EventArgs e)
+		{
+			this.DialogResult = DialogResult.Cancel;
+			this.Close();
+		}
+
+		private void btnSI_CheckedChanged(object sender, EventArgs e)
+		{
+			if (!_enableCheckedChanged)
+				return;
+			_enableCheckedChanged = false;
+			PopulateGUI(btnSI.Checked);
+			_enableCheckedChanged = true;
+			RedrawSketches();
+		}
+
+		private void chkUserLengthDiff_CheckedChanged(object sender, EventArgs e)
+		{
+			this.LengthDiffVisibility();
+		}
+
+		private void chkUserDiamDiff_CheckedChanged(object sender, EventArgs e)
+		{
+			this.DiamDiffVisibility();
+		}
+
+		private void voluteStyleList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.VoluteTypeVisibility();
+		}
+
+		private void D2OptList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.D2Visibility();
+		}
+
+		private void HubBeta1OptList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.HubLEVisibility();
+		}
+
+		private void ShrBeta1OptList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.IncVisibility();
+		}
+
+		private void EffOptList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.EffVisibility();
+		}
+
+		/// <summary>Shows the boxes and the sketch of the component chosen: the impeller (0) or the volute (1).</summary>
+		private void comptList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			bool impeller = comptList.SelectedIndex == 0;
+			GeomBox.Visible = ResultsBox.Visible = sketchPanel.Visible = impeller;
+			VoluteGeomBox.Visible = VoluteResultsBox.Visible = VoluteSketchPanel.Visible = !impeller;
+			RedrawSketches();
+		}
+
+		private void Eff_Leave(object sender, EventArgs e)
+		{
+			btnCalculate.PerformClick();
+		}
+
+		private void Eff_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (e.KeyChar == (char)Keys.Return)
+			{
+				e.Handled = true;
+				btnCalculate.PerformClick();
+			}
+		}
+
+		/// <summary>Shows the project's values again, which the Workbench may have changed while the form was inactive.</summary>
+		private void GUIForm_Activated(object sender, EventArgs e)
+		{
+			PopulateGUI(btnSI.Checked);
+			RedrawSketches();
+		}
+
+		/// <summary>Keeps the value being typed before the Workbench takes over.</summary>
+		private void GUIForm_Deactivate(object sender, EventArgs e)
+		{
+			this.ValidateChildren();
+		}
+
+		#endregion
+
+		#region Sketches
+
+		private void RedrawSketches()
+		{
+			sketchPanel.Invalidate();
+			VoluteSketchPanel.Invalidate();
+			graphPanel.Invalidate();
+		}
+
+		private void sketchPanel_Paint(object sender, PaintEventArgs e)
+		{
+			if (!_drawSketch)
+				return;
+			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			new ImpellerSketch(_context, _wbOperations).Draw(e.Graphics, sketchPanel.ClientRectangle);
+		}
+
+		private void VoluteSketchPanel_Paint(object sender, PaintEventArgs e)
+		{
+			if (!_drawSketch)
+				return;
+			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			new VoluteSketch(_context, _wbOperations).Draw(e.Graphics, VoluteSketchPanel.ClientRectangle);
+		}
+
+		private void graphPanel_Paint(object sender, PaintEventArgs e)
+		{
+			if (!_drawSketch)
+				return;
+			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+			new EfficiencyGraph(_context, _wbOperations).Draw(e.Graphics, graphPanel.ClientRectangle);
+		}
+
+		#endregion
 
 	}
 
