@@ -104,6 +104,9 @@ namespace CPDGUI.Tests
             Click("btnCalculate");
             Assert.Equal("D2 (in)", Text("lblD2Title"));
             Assert.Equal(Qty("D2", "in").ToString("0.00"), Text("lblD2"));
+
+            using (GUIForm reopened = new GUIForm(_ops, _ops.Context))
+                Assert.Equal("100", reopened.Controls.Find("txtHead", true).Single().Text);
         }
 
         [Fact]

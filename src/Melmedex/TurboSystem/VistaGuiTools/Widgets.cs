@@ -82,6 +82,7 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         {
             _button = button;
             _button.CheckedChanged += delegate { Write(_button.Checked); };
+            Populate(true);  // the form's units are read from the buttons before it is populated
         }
 
         public override void Populate(bool si)
