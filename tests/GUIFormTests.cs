@@ -36,7 +36,7 @@ namespace CPDGUI.Tests
 
         private static void Raise(Control control, string method, EventArgs args)
         {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
         }
 
         /// <summary>Types the text into the box and leaves it, as a user tabbing on would.</summary>
@@ -214,10 +214,10 @@ namespace CPDGUI.Tests
         public void DeactivateKeepsTheValueTypedAndActivatedShowsTheProjectAgain()
         {
             Find<TextBox>("txtHead").Text = "60";
-            typeof(Form).GetMethod("OnDeactivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, new object[] { EventArgs.Empty });
+            Raise(_form, "OnDeactivate", EventArgs.Empty);
             Assert.Equal(60, Qty("Head", "m"));
             _ops.Context.Project.SetProperty(_ops.GetDataReference(), "Head", new Quantity(70, "m"));
-            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, new object[] { EventArgs.Empty });
+            Raise(_form, "OnActivated", EventArgs.Empty);
             Assert.Equal("70", Text("txtHead"));
         }
 

@@ -121,7 +121,6 @@ namespace Melmedex.TurboSystem.VistaGuiTools
         {
             _list = list;
             _names = Enum.GetNames(optionType);
-            _list.DropDownStyle = ComboBoxStyle.DropDownList;
             _list.Items.Clear();
             foreach (string name in _names)
             {
