@@ -95,7 +95,7 @@ namespace Melmedex.TurboSystem.CPDGUI
         private Label lblAlpha2Title;
         private Label lblW2Title;
         private Label lblBeta2Title;
-        private Label lblLeanTitle;
+        private Label lblRakeTitle;
         private Label lblB2Title;
         private Label lblD2Title;
         private GroupBox ResultsPerformanceBox;
@@ -106,7 +106,7 @@ namespace Melmedex.TurboSystem.CPDGUI
         private Label lblAlpha2;
         private Label lblW2;
         private Label lblBeta2;
-        private Label lblLean;
+        private Label lblRake;
         private Label lblB2;
         private Label lblD2;
         private Label lblCu2Title;
@@ -585,8 +585,8 @@ namespace Melmedex.TurboSystem.CPDGUI
             Add(ref this.lblD2, exit, 116, 22);
             Add(ref this.lblB2Title, exit, 8, 44, 105);
             Add(ref this.lblB2, exit, 116, 44);
-            Add(ref this.lblLeanTitle, exit, 8, 66, 105, 20, "Rake (deg)");
-            Add(ref this.lblLean, exit, 116, 66);
+            Add(ref this.lblRakeTitle, exit, 8, 66, 105, 20, "Rake (deg)");
+            Add(ref this.lblRake, exit, 116, 66);
             Add(ref this.lblBeta2Title, exit, 8, 88, 105, 20, "Beta2 (deg)");
             Add(ref this.lblBeta2, exit, 116, 88);
             Add(ref this.lblW2Title, exit, 188, 22, 105);

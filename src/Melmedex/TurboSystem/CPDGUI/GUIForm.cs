@@ -314,8 +314,8 @@ namespace Melmedex.TurboSystem.CPDGUI
             this.AddWidgetToForm(new QtyResultWidget(lblB2, _context, _wbOperations, "B2", "mm", "in", "{0:0.0}", "{0:0.00}", "0.0 [mm]", null, toolTip1));
             // This is the title for the exit width.
             this.AddWidgetToForm(new UnitsWidget(lblB2Title, "B2 (mm)", "B2 (in)"));
-            // The label named lblLean displays the Rake property.
-            this.AddWidgetToForm(new QtyResultWidget(lblLean, _context, _wbOperations, "Rake", "degree", "degree", "{0:0.0}", "{0:0.0}", null, null, toolTip1));
+            // The exit rake result is displayed here.
+            this.AddWidgetToForm(new QtyResultWidget(lblRake, _context, _wbOperations, "Rake", "degree", "degree", "{0:0.0}", "{0:0.0}", null, null, toolTip1));
             // The exit blade angle result is displayed here.
             this.AddWidgetToForm(new QtyResultWidget(lblBeta2, _context, _wbOperations, "Beta2", "degree", "degree", "{0:0.00}", "{0:0.00}", null, null, toolTip1));
             // The exit relative velocity result is displayed here.
