@@ -11,7 +11,7 @@ namespace Melmedex.TurboSystem.CPDGUI
         #region FIELDS
         /// <summary>
         /// Internal rather than private, so other types in this assembly can set or read it; the
-        /// form itself never assigns it.
+        /// form's constructor assigns it.
         /// </summary>
         internal VistaCommonTools.IWorkbenchOperations _wbOperations;
         internal IFullContext _context;
